@@ -1,0 +1,4 @@
+/// <summary>
+/// No arguments; handlers learn only that a diamond was collected.
+/// </summary>
+public delegate void DiamondCollect();

@@ -1,0 +1,45 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HoldTutorial : MonoBehaviour {
+
+    PlayerInputController pic;
+    public GameObject holdTutorialPanel;
+
+    [SerializeField]
+    private bool triggered = false;
+
+    private void Awake()
+    {
+        holdTutorialPanel = GameObject.Find("HoldTutorialPanel");
+        pic = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerInputController>();
+    }
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            holdTutorialPanel.transform.GetChild(0).gameObject.SetActive(true);
+            Time.timeScale = 0;
+            StartCoroutine(TriggerActiveTutorial());
+        }
+    }
+
+    private IEnumerator TriggerActiveTutorial()
+    {
+        yield return new WaitForSecondsRealtime(.4f);
+        triggered = true;
+    }
+
+    void Update()
+    {
+        if (triggered && pic.GetInput().special)
+        {
+            Time.timeScale = 1;
+            triggered = false;
+            holdTutorialPanel.transform.GetChild(0).gameObject.SetActive(false);
+            PlayerPrefs.SetInt("tutorial", 1);
+
+        }
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Signals the midpoint of a transition; it carries no data.
+/// </summary>
+public delegate void MiddleTransitionReached();

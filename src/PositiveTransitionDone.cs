@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless notice that a positive transition has finished.
+/// </summary>
+public delegate void PositiveTransitionDone();

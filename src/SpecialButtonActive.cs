@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// The bool reports whether the special button is active.
+/// </summary>
+public delegate void SpecialButtonActive(bool value);
