@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
 using UnityEngine.Advertisements;
-using SA.Common.Models;
 using SA.Common.Pattern;
-using SA.Foundation.Templates;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 
 using UnityEngine;
-using UnityEngine.AI;
 
 /// <summary>
 /// Base for screens: buttons stay non-interactable until the first interface-loaded event or a

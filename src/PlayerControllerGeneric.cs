@@ -7,15 +7,6 @@ using EZCameraShake;
 using UnityEngine.Analytics;
 using Random = UnityEngine.Random;
 
-public delegate void LifeChanged (float currentLife);
-public delegate void PlayerDeath();
-public delegate void PlayerRevive();
-public delegate void CoinCollect();
-public delegate void DiamondCollect();
-public delegate void DistanceChanged (float currentDistance);
-public delegate void UseSpecialPower(float value);
-public delegate void SpecialButtonActive(bool value);
-public delegate void JumpButtonReleased();
 
 public class PlayerControllerGeneric : MonoBehaviour
 {

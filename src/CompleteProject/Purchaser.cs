@@ -7,7 +7,6 @@ using UnityEngine.Purchasing;
 
 
 using System.Security.Cryptography;
-using SA.iOS.AdSupport;
 using UnityEngine.SceneManagement;
 
 namespace CompleteProject
