@@ -119,31 +119,46 @@ namespace UnityEngine
             }
         }
 
+        static List<KeyValuePair<FieldInfo, object>> initialValues;
+
         /// <summary>
         /// Starts afresh, as a new run of the player would: every static field of the engine and of
-        /// the assemblies built on it (the game, the host) goes back to its initial value.
+        /// the assemblies built on it (the game, the host) goes back to the value it had at the first
+        /// reset, collections and arrays as fresh copies.
         /// </summary>
         public static void Reset()
         {
-            Assembly engine = typeof(EngineHost).Assembly;
-            List<ConstructorInfo> initializers = new List<ConstructorInfo>();
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            if (initialValues == null)
             {
-                if (a != engine && (a.IsDynamic || !Array.Exists(a.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name))) continue;
-                foreach (Type t in a.GetTypes())
+                initialValues = new List<KeyValuePair<FieldInfo, object>>();
+                Assembly engine = typeof(EngineHost).Assembly;
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    if (t.ContainsGenericParameters || t.Name.Contains("<")) continue;
-                    bool reset = false;
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (a != engine && (a.IsDynamic || !Array.Exists(a.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name))) continue;
+                    foreach (Type t in a.GetTypes())
                     {
-                        if (f.IsLiteral || f.IsInitOnly) continue;
-                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                        reset = true;
+                        if (t.ContainsGenericParameters || t == typeof(EngineHost)) continue;
+                        foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        {
+                            if (!f.IsLiteral && !f.IsInitOnly) initialValues.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+                        }
                     }
-                    if (reset && t.TypeInitializer != null) initializers.Add(t.TypeInitializer);
                 }
             }
-            foreach (ConstructorInfo c in initializers) c.Invoke(null, null);
+            foreach (KeyValuePair<FieldInfo, object> field in initialValues) field.Key.SetValue(null, Copy(field.Value));
+        }
+
+        static object Copy(object value)
+        {
+            Array array = value as Array;
+            if (array != null)
+            {
+                Array copy = (Array)array.Clone();
+                if (array.Rank == 1) for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i)), i);
+                return copy;
+            }
+            if (value is System.Collections.ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+            return value;
         }
     }
 }
