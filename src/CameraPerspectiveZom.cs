@@ -77,7 +77,7 @@ public class CameraPerspectiveZom : MonoBehaviour
             fov = maxJumpZoom;
         }
 
-        fovClamped = Mathf.Clamp(16, fov, maxZoomClamped);
+        fovClamped = Mathf.Clamp(fov, 16, maxZoomClamped);
 
         if (zoomInFurthur)
         {   

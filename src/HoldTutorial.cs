@@ -13,12 +13,13 @@ public class HoldTutorial : MonoBehaviour {
     private void Awake()
     {
         holdTutorialPanel = GameObject.Find("HoldTutorialPanel");
-        pic = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerInputController>();
     }
     private void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Player")
         {
+            // The player adds its input controller in its Start, after this object's Awake.
+            pic = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerInputController>();
             holdTutorialPanel.transform.GetChild(0).gameObject.SetActive(true);
             Time.timeScale = 0;
             StartCoroutine(TriggerActiveTutorial());

@@ -58,14 +58,8 @@ public class TutorialController : MonoBehaviour
 
     void Start()
     {
-        upgradeController = GameObject.Find("Upgrade").GetComponent<UpgradeController>();
         gameStatus = GameController.current.GetGameStatus();
         buyButton.SetActive(false);
-        inGameInterface = GameObject.Find("InGame").gameObject;
-        while (inGameInterface == null)
-        {
-            inGameInterface = GameObject.Find("InGame").gameObject;
-        }
         // The saved stage replaces the inspector default.
         tutorial = gameStatus.gameSaves.tutorial;
         assetsController = GameController.current.GetAssetsController();
@@ -76,7 +70,8 @@ public class TutorialController : MonoBehaviour
         if (scene.name == "2_Game")
         {
             // The tutorial objects are found by name in StartGameScene half a second after load,
-            // not in this callback.
+            // not in this callback; the popups open over the in-game interface.
+            inGameInterface = GameObject.Find("InGame");
             Invoke("StartGameScene", 0.5f);
             isMenuScene = false;
         }
@@ -88,6 +83,7 @@ public class TutorialController : MonoBehaviour
             leftButton = GameObject.Find("LeftArrow");
             rightButton = GameObject.Find("RightArrow");
             buyButton = GameObject.Find("BuyPlayerButton");
+            upgradeController = GameObject.Find("Upgrade").GetComponent<UpgradeController>();
         }
     }
 
@@ -131,6 +127,7 @@ public class TutorialController : MonoBehaviour
                 if (gameStatus.gameSaves.currentPlayer == 2)
                 {
 					tutorialActive3 = true;
+                    tutorial3.SetActive(true);
                 }
                 break;
                 

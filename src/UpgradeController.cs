@@ -533,15 +533,16 @@ public class UpgradeController : GenericInterfaceController
 	}
 
 	/// <summary>
-	/// Order: charge, raise the level, save, then refresh the UI from the saved values.
+	/// Order: charge the next level's price, as shown, raise the level, save, then refresh the UI
+	/// from the saved values.
 	/// </summary>
 	private void BuyUpgradeButton()
 	{
-		if (gameStatus.gameSaves.money < gameConfig.playerProperties[currentPlayer].upgradePrice[gameStatus.gameSaves.playerProperties[currentPlayer].armorLevel.level] )
+		if (gameStatus.gameSaves.money < gameConfig.playerProperties[currentPlayer].upgradePrice[gameStatus.gameSaves.playerProperties[currentPlayer].armorLevel.level + 1] )
 		{
 			return;
 		}
-		gameStatus.gameSaves.money -= gameConfig.playerProperties[currentPlayer].upgradePrice[gameStatus.gameSaves.playerProperties[currentPlayer].armorLevel.level];
+		gameStatus.gameSaves.money -= gameConfig.playerProperties[currentPlayer].upgradePrice[gameStatus.gameSaves.playerProperties[currentPlayer].armorLevel.level + 1];
 		gameStatus.gameSaves.playerProperties[currentPlayer].armorLevel.level++;
 		gameStatus.SaveGameStatus();
 		UpdatePlayerStats(currentPlayer);

@@ -58,6 +58,11 @@ namespace CompleteProject
                 // Begin to configure our connection to Purchasing
                 InitializePurchasing();
             }
+            else
+            {
+                // Purchasing stays set up across scenes; this scene's screen still needs the prices.
+                OnInitialized(m_StoreController, m_StoreExtensionProvider);
+            }
         }
 
         /// <summary>

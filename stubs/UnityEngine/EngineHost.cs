@@ -132,9 +132,18 @@ namespace UnityEngine
             {
                 initialValues = new List<KeyValuePair<FieldInfo, object>>();
                 Assembly engine = typeof(EngineHost).Assembly;
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                List<Assembly> built = new List<Assembly> { engine };
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) if (!a.IsDynamic && BuiltOn(a, engine) && !built.Contains(a)) built.Add(a);
+                for (int i = 1; i < built.Count; i++)
                 {
-                    if (a != engine && (a.IsDynamic || !Array.Exists(a.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name))) continue;
+                    foreach (AssemblyName n in built[i].GetReferencedAssemblies())
+                    {
+                        Assembly a = Assembly.Load(n);
+                        if (BuiltOn(a, engine) && !built.Contains(a)) built.Add(a);
+                    }
+                }
+                foreach (Assembly a in built)
+                {
                     foreach (Type t in a.GetTypes())
                     {
                         if (t.ContainsGenericParameters || t == typeof(EngineHost)) continue;
@@ -146,6 +155,11 @@ namespace UnityEngine
                 }
             }
             foreach (KeyValuePair<FieldInfo, object> field in initialValues) field.Key.SetValue(null, Copy(field.Value));
+        }
+
+        static bool BuiltOn(Assembly a, Assembly engine)
+        {
+            return Array.Exists(a.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name);
         }
 
         static object Copy(object value)
