@@ -54,3 +54,9 @@ public abstract class GameTest : IDisposable
 
     protected static PlayerControllerGeneric Player { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControllerGeneric>(); } }
 }
+
+public static class SavedGame
+{
+    /// <summary>What the save file holds now.</summary>
+    public static GameSaves Read() { return new SaveController().LoadData<GameSaves>(SaveController.gamePropertiesFilename, SaveController.gameSavePath); }
+}
