@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
     {
         Debug.unityLogger.logEnabled = false;
         Host.Boot(saves);
+        UnityEngine.Random.InitState(7);
     }
 
     public void Dispose()
