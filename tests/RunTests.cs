@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Runs without the tutorial, from the character screen, on a game that has done it.</summary>
-public class RunTests : GameTest
+public abstract class RunningGameTest : GameTest
 {
-    public RunTests()
+    protected RunningGameTest()
     {
         Saves.tutorial = 4;
         PlayerPrefs.SetInt("tutorial", 1);
@@ -30,6 +30,10 @@ public class RunTests : GameTest
         return powerUp;
     }
 
+}
+
+public class RunTests : RunningGameTest
+{
     static AudioSource Sound(string name)
     {
         return GameController.soundHolder.GetComponents<AudioSource>().First(s => s.clip != null && s.clip.name == "Sounds/" + name);
