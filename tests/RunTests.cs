@@ -14,7 +14,7 @@ public abstract class RunningGameTest : GameTest
     }
 
     /// <summary>A trigger with that tag where the player is, as a level piece would hold it.</summary>
-    protected static GameObject Drop(string tag, float dx = 0f, float dy = 1f)
+    public static GameObject Drop(string tag, float dx = 0f, float dy = 1f)
     {
         GameObject thing = new GameObject(tag);
         thing.tag = tag;
