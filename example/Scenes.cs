@@ -191,8 +191,8 @@ public static partial class Host
         Transform stage1 = Make("Tutorial_1").transform;
         Box("JumpTutorial_1", stage1, 100f, 5f, 1f, 10f, "Tutorial");
         Box("DoubleJumpTutorial_1", stage1, 103f, 5f, 1f, 10f, "Tutorial");
-        Box("ActivateInputPlayer1", stage1, 110f, 5f, 1f, 10f, "ActivateInputPlayer1");
-        Box("FlyTutorial_1", stage1, 140f, 5f, 1f, 10f, "Tutorial");
+        Box("ActivateInputPlayer1", stage1, 105f, 5f, 1f, 10f, "ActivateInputPlayer1");
+        Box("FlyTutorial_1", stage1, 125f, 5f, 1f, 10f, "Tutorial");
         Transform stage2 = Make("Tutorial_2").transform;
         Box("ActivateInput", stage2, 20f, 5f, 1f, 10f, "ActivateInput");
         Box("HoldingJump_2", stage2, 100f, 5f, 1f, 10f, "Tutorial");
