@@ -188,17 +188,18 @@ public static partial class Host
         Label("Text", alert.transform, "SPEED UP!");
         alert.AddComponent<speedAlertController>().alertTime = 2f;
 
+        // Stage 1 takes the player's input until ActivateInputPlayer1, so it all lies before the first gap (x 75).
         Transform stage1 = Make("Tutorial_1").transform;
-        Box("JumpTutorial_1", stage1, 100f, 5f, 1f, 10f, "Tutorial");
-        Box("DoubleJumpTutorial_1", stage1, 103f, 5f, 1f, 10f, "Tutorial");
-        Box("ActivateInputPlayer1", stage1, 105f, 5f, 1f, 10f, "ActivateInputPlayer1");
-        Box("FlyTutorial_1", stage1, 125f, 5f, 1f, 10f, "Tutorial");
+        Box("JumpTutorial_1", stage1, 50f, 5f, 1f, 10f, "Tutorial");
+        Box("DoubleJumpTutorial_1", stage1, 53f, 5f, 1f, 10f, "Tutorial");
+        Box("ActivateInputPlayer1", stage1, 58f, 5f, 1f, 10f, "ActivateInputPlayer1");
+        Box("FlyTutorial_1", stage1, 70f, 5f, 1f, 10f, "Tutorial");
         Transform stage2 = Make("Tutorial_2").transform;
         Box("ActivateInput", stage2, 20f, 5f, 1f, 10f, "ActivateInput");
-        Box("HoldingJump_2", stage2, 100f, 5f, 1f, 10f, "Tutorial");
+        Box("HoldingJump_2", stage2, 50f, 5f, 1f, 10f, "Tutorial");
         Transform stage3 = Make("Tutorial_3").transform;
         Box("ActivateInput", stage3, 20f, 5f, 1f, 10f, "ActivateInput");
-        Box("SustJump_3", stage3, 100f, 5f, 1f, 10f, "Tutorial");
+        Box("SustJump_3", stage3, 50f, 5f, 1f, 10f, "Tutorial");
         GameObject panels = Make("TutorialPanels", null, 220f, 0f);
         panels.AddComponent<Behavior11>();
         Transform tutorial = Make("Tutorial", panels.transform).transform;

@@ -59,19 +59,19 @@ public class TutorialTests : GameTest
         EngineHost.Run(0.1f);
         Assert.True(Player.moveDirection.y <= 0f, "the player's own input waits");
         EngineHost.KeyUp(KeyCode.Space);
-        MoveTo(99f);
+        MoveTo(49f);
         RunUntil("TutorialJumpPopup");
         Assert.True(Player.anim.GetBool("Jump"));
         Continue();
         RunUntil("TutorialDoubleJumpPopup");
         Assert.True(Player.anim.GetBool("Double Jump"));
         Continue();
-        MoveTo(104f);
+        MoveTo(57f);
         EngineHost.Run(0.1f);
         EngineHost.KeyDown(KeyCode.Space);
         EngineHost.Run(0.04f);
         Assert.Equal(12f, Player.moveDirection.y);
-        MoveTo(124f);
+        MoveTo(69f);
         RunUntil("TutorialFlyPopup");
         Assert.Equal(2, SavedGame.Read().tutorial);
         Continue();
@@ -83,7 +83,7 @@ public class TutorialTests : GameTest
     public void LaterStagesExplainTheirJumpAndMoveOn(int stage, int character, string popup)
     {
         StartRun(stage, character);
-        MoveTo(99f);
+        MoveTo(49f);
         RunUntil(popup);
         Assert.Equal(stage + 1, SavedGame.Read().tutorial);
         Continue();
