@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return id; }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -230,8 +228,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { Runtime.coroutines.Remove(routine); }
-
-        public void StopAllCoroutines() { Runtime.coroutines.RemoveAll(c => c.owner == this); }
 
         /// <summary>Calls the named method of this object after that many seconds of scaled time.</summary>
         public void Invoke(string methodName, float time)

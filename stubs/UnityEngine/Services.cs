@@ -15,16 +15,12 @@ namespace UnityEngine
         /// <summary>Scaled seconds of this frame; inside FixedUpdate, the fixed step.</summary>
         public static float deltaTime { get { return Runtime.inFixedStep ? fixedDeltaTime : Runtime.scaledDelta; } }
         public static float time { get { return (float)Runtime.time; } }
-        public static float realtimeSinceStartup { get { return (float)Runtime.realtime; } }
-        public static int frameCount { get { return Runtime.frame; } }
     }
 
-    public enum KeyCode { None, Space, LeftControl, UpArrow, DownArrow, LeftArrow, RightArrow, Escape, Return }
+    public enum KeyCode { Space, LeftControl, UpArrow, DownArrow, LeftArrow, RightArrow }
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
         public Vector2 deltaPosition;
     }
 
@@ -61,8 +57,6 @@ namespace UnityEngine
         {
             if (unityLogger.logEnabled) Console.WriteLine(message);
         }
-
-        public static void LogWarning(object message) { Log(message); }
 
         public static void LogError(object message)
         {
@@ -168,7 +162,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

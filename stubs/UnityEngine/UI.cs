@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         public bool interactable = true;
         public bool ignoreParentGroups;
-        public float alpha = 1f;
     }
 }
 
