@@ -127,13 +127,13 @@ namespace UnityEngine
             Vector3 start = transform.position, moved = Vector3.zero;
             bool grounded = false;
             Bounds box = bounds;
+            List<Collider> solids = Physics.Live().FindAll(c => !c.isTrigger && !c.transform.IsChildOf(transform));
             for (int axis = 0; axis < 3; axis++)
             {
                 float d = motion[axis];
                 if (d == 0f) continue;
-                foreach (Collider solid in Physics.Live())
+                foreach (Collider solid in solids)
                 {
-                    if (solid.isTrigger || solid.transform.IsChildOf(transform)) continue;
                     Bounds s = solid.bounds;
                     if (!Overlap(box, s, axis)) continue;
                     if (d > 0 && s.min[axis] >= box.max[axis] - 1e-3f) d = Math.Min(d, s.min[axis] - box.max[axis]);
@@ -218,7 +218,8 @@ namespace UnityEngine
 
         internal static void Simulate()
         {
-            foreach (Collider c in Live())
+            List<Collider> live = Live();
+            foreach (Collider c in live)
             {
                 Rigidbody body = c.GetComponent<Rigidbody>();
                 if (body == null || body.isKinematic) continue;
@@ -228,7 +229,6 @@ namespace UnityEngine
                 if ((body.constraints & RigidbodyConstraints.FreezePositionZ) != 0) step.z = 0;
                 body.transform.position += step;
             }
-            List<Collider> live = Live();
             HashSet<long> now = new HashSet<long>();
             List<Collider[]> entered = new List<Collider[]>();
             foreach (Collider mover in live)
