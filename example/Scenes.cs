@@ -161,7 +161,9 @@ public static partial class Host
         SpawnPlatforms spawner = Make("Spawner").AddComponent<SpawnPlatforms>();
         spawner.first = stagePieces[0][0].transform;
         spawner.second = stagePieces[0][0].transform;
-        spawner.activePartsNumber = 6;
+        // A piece goes only once the player is 200 past it, and only then comes a new one: eight pieces
+        // (each 30 long, gaps up to 5) reach 44 or more beyond that point, so there is always ground ahead.
+        spawner.activePartsNumber = 8;
         spawner.levelManager = new SpawnPlatforms.LevelManager[3];
         for (int i = 0; i < 3; i++)
         {
