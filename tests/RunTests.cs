@@ -59,25 +59,23 @@ public class RunTests : RunningGameTest
     }
 
     [Fact]
-    public void TheSpawnerKeepsPiecesAheadRemovesOldOnesAndStepsStagesThroughTheTransition()
+    public void TheSpawnerKeepsGroundAheadRemovesPassedPiecesAndStepsStagesThroughTheTransition()
     {
         Transform spawner = GameObject.Find("Spawner").transform;
-        Assert.Equal(6, spawner.childCount);
-        Assert.True(spawner.GetChild(5).position.x > Player.transform.position.x + 100f);
         GameObject first = spawner.GetChild(0).gameObject;
         GameObject second = spawner.GetChild(1).gameObject;
         second.GetComponent<PrefabSize>().undestroyable = true;
-        Player.transform.position = new Vector3(100000f, 20f, 0f);
-        EngineHost.Run(0.1f);
-        Assert.True(first == null);
-        Assert.True(second != null);
         bool transition = false;
-        for (int frame = 0; frame < 200 && !transition; frame++)
+        for (float x = 10f; x < 5000f && !transition; x += 10f)
         {
+            Player.transform.position = new Vector3(x, 20f, 0f);
             EngineHost.Frame();
+            Assert.True(spawner.GetChild(spawner.childCount - 1).position.x + 15f > x, "no ground ahead of x " + x);
+            Assert.Equal(x > 210f, first == null);
             transition = GameObject.Find("Transition2(Clone)") != null;
         }
         Assert.True(transition);
+        Assert.True(second != null);
     }
 
     [Fact]
