@@ -14,6 +14,12 @@ public class instantiateComponents : MonoBehaviour {
        UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
     }
 
+    void OnDestroy()
+    {
+       UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+       UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+    }
+
     void Start()
     {
         upgradeController = GameObject.Find("Upgrade").GetComponent<UpgradeController>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
@@ -103,6 +104,17 @@ public class ShopTests : GameTest
         Click("SignInButton");
         Assert.True(Services.IsConnected);
         Assert.Equal(new[] { "achievements", "leaderboard bestScore" }, UM_GameServiceManager.shownScreens);
+    }
+
+    [Fact]
+    public void AfterTheMenusLoadAgainOnlyTheLiveScreenHearsTheSignIn()
+    {
+        Click("BackButton_Upgrade");
+        EngineHost.Run(0.1f);
+        Click("SignOutButton");
+        Click("SignInButton");
+        Delegate connected = (Delegate)typeof(UM_GameServiceManager).GetField("OnPlayerConnected", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(connected.GetInvocationList());
     }
 
     [Fact]
