@@ -58,6 +58,8 @@ public class PlayerInputController : MonoBehaviour
         playerInputViewIsActive = false;
         buttonsController.onButtonPressed -= PerformButtonPressedActions;
         buttonsController.onButtonUp -= PerformButtonUpActions;
+        // A button held now sends its release to no one, so nothing stays held.
+        input.up = input.down = input.left = input.right = input.jump = input.special = false;
     }
 
     #endregion
@@ -123,8 +125,8 @@ public class PlayerInputController : MonoBehaviour
         {
 
             ButtonReleasedActions(Keys.jump);
-            // Only the jump button release also raises the jump-released event; the Space key
-            // release in Update does not.
+            // The jump button release also raises the jump-released event, as the Space key
+            // release in Update does.
             PlayerControllerGeneric.TriggerJumpButtonReleasedEvent();
         }
         if (button.name == Buttons.SpecialButton_InGameInterface.ToString())
@@ -293,6 +295,7 @@ public class PlayerInputController : MonoBehaviour
             {
 
                 ButtonReleasedActions(Keys.jump);
+                PlayerControllerGeneric.TriggerJumpButtonReleasedEvent();
             }
             if (Input.GetKeyUp(KeyCode.LeftControl))
             {
