@@ -29,10 +29,10 @@ public class RevivePopupController : GenericPopup
 
         for (int i = 0; i < spawnPoints.Length; i++)
         {
-            if (spawnPoints[i].transform.position.x > player.transform.position.x)
+            // The nearest point ahead; the tag search returns them in no set order.
+            if (spawnPoints[i].transform.position.x > player.transform.position.x && (spawnPos == Vector3.zero || spawnPoints[i].transform.position.x < spawnPos.x))
             {
                 spawnPos = spawnPoints[i].transform.position;
-                break;
             }
         }
     }
@@ -74,7 +74,7 @@ public class RevivePopupController : GenericPopup
     private void Revive()
     {
         gameStatus.gameSaves.hardCurrency -= reviveCost[playerControllerGeneric.reviveCounter];
-        if (playerControllerGeneric.reviveCounter < reviveCost.Length - 2)
+        if (playerControllerGeneric.reviveCounter < reviveCost.Length - 1)
         {
             playerControllerGeneric.reviveCounter++;
         }

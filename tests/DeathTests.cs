@@ -41,13 +41,13 @@ public class DeathTests : RunningGameTest
         Assert.Null(GameObject.Find("RevivePopup(Clone)"));
         Assert.True(Player.transform.position.x > died && Player.playerCharacterController.enabled);
         Assert.Equal(Player.transform.position.x - 130f, GameObject.Find("PlayerChaser").transform.position.x, 1);
-        foreach (string price in new[] { "5", "10", "25", "50", "50" })
+        foreach (string price in new[] { "5", "10", "25", "50", "100" })
         {
             Die();
             Assert.Equal(price, TextOf("RevivePrice"));
             Click("YesButton_RevivePopup");
         }
-        Assert.Equal(199 - 140, Saves.hardCurrency);
+        Assert.Equal(199 - 190, Saves.hardCurrency);
     }
 
     [Fact]
