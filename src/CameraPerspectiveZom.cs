@@ -46,7 +46,7 @@ public class CameraPerspectiveZom : MonoBehaviour
         else {
             // Counts frames, not seconds, so timeBeforeZoomIn is a number of frames.
             heightTimer--;
-            if (heightTimer < 0)
+            if (heightTimer < 0 && !zoomInFurthur)
             {
                 zoomTimer = 0f;
                 zoomInFurthur = true;
@@ -103,6 +103,7 @@ public class CameraPerspectiveZom : MonoBehaviour
     {
         Debug.Log("camera");
         stopFollow = false;
+        PlayerControllerGeneric.onPlayerDeath += GameOver;
     }
 
     /// <summary>
