@@ -585,13 +585,13 @@ public class UpgradeController : GenericInterfaceController
 		lockPlayer.SetActive(false);
 		switch (currentPlayer)
 		{
-		case 2:
+		case 1:
 			Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("tankDriver");
 			break;
-		case 3:
+		case 2:
 			Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("reconMission");
 			break;
-		case 4:
+		case 3:
 			Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("advancedAssault");
 			break;
 		}

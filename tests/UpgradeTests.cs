@@ -59,7 +59,7 @@ public class UpgradeTests : GameTest
         Assert.Equal(2, SavedGame.Read().currentPlayer);
         Assert.Equal(1, SavedGame.Read().characterOwned[2]);
         Assert.Equal("500", TextOf("Coins"));
-        Assert.Contains("tankDriver", UM_GameServiceManager.unlockedAchievements);
+        Assert.Equal(new[] { "reconMission" }, UM_GameServiceManager.unlockedAchievements);
     }
 
     [Fact]
