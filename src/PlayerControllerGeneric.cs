@@ -173,6 +173,12 @@ public class PlayerControllerGeneric : MonoBehaviour
         AUXSummer.ShadowUtil.SetGlobalShadow(3.0f, new Vector3(1000, 50, 0), 0.6f);
     }
 
+    void OnDestroy()
+    {
+        UM_AdManager.OnInterstitialLoaded -= HandleOnInterstitialLoaded;
+        UM_AdManager.OnInterstitialLoadFail -= HandleOnInterstitialLoadFail;
+    }
+
     void HandleOnInterstitialLoadFail()
     {
         Debug.Log("Interstitial is failed to load");
