@@ -82,14 +82,16 @@ public class ButtonTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     // On Pointer DOWN...
     public void OnPointerDown(PointerEventData eventData)
     {
-        // Tell the ButtonsController that this button is pressed
-        buttonsController.TriggerButtonPressed(gameObject);
+        // Tell the ButtonsController that this button is pressed, once the coroutine has found it
+        if (buttonsController != null)
+            buttonsController.TriggerButtonPressed(gameObject);
     }
 
     // On Pointer UP...
     public void OnPointerUp(PointerEventData eventData)
     {
         // Tell the ButtonsController that this button is no longer pressed
-        buttonsController.TriggerButtonUp(gameObject);
+        if (buttonsController != null)
+            buttonsController.TriggerButtonUp(gameObject);
     }
 }
