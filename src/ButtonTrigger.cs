@@ -84,7 +84,9 @@ public class ButtonTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     {
         // Tell the ButtonsController that this button is pressed, once the coroutine has found it
         if (buttonsController != null)
+        {
             buttonsController.TriggerButtonPressed(gameObject);
+        }
     }
 
     // On Pointer UP...
@@ -92,6 +94,8 @@ public class ButtonTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     {
         // Tell the ButtonsController that this button is no longer pressed
         if (buttonsController != null)
+        {
             buttonsController.TriggerButtonUp(gameObject);
+        }
     }
 }
