@@ -203,7 +203,7 @@ public static partial class Host
         Box("ActivateInput", stage3, 20f, 5f, 1f, 10f, "ActivateInput");
         Box("SustJump_3", stage3, 50f, 5f, 1f, 10f, "Tutorial");
         GameObject panels = Make("TutorialPanels", null, 220f, 0f);
-        panels.AddComponent<Behavior11>();
+        panels.AddComponent<TutorialPanels>();
         Transform tutorial = Make("Tutorial", panels.transform).transform;
         Box("JumpTutorialTrigger", tutorial, 0f, 5f, 1f, 10f).gameObject.AddComponent<JumpTutorial>();
         Box("DJumpTutorialTrigger", tutorial, 12f, 5f, 1f, 10f).gameObject.AddComponent<DJumpTutorial>();

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Behavior11 : MonoBehaviour {
+public class TutorialPanels : MonoBehaviour {
 
     public float distance = 10.0f;
 
