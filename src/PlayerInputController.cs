@@ -11,7 +11,7 @@ public class PlayerInputController : MonoBehaviour
 
     bool playerInputViewIsActive;
     ButtonsController buttonsController;
-    AssetsController asstesController;
+    AssetsController assetsController;
 
     UserInput input = new UserInput();
 
@@ -23,18 +23,18 @@ public class PlayerInputController : MonoBehaviour
     {
 
         buttonsController = GameController.current.GetButtonsController();
-        asstesController = GameController.current.GetAssetsController();
+        assetsController = GameController.current.GetAssetsController();
 
         // Button events are hooked only after the interface reports it has loaded, so presses are
         // not handled before the HUD exists.
-        asstesController.onInterfaceWasLoaded += AllWasLoaded;
+        assetsController.onInterfaceWasLoaded += AllWasLoaded;
 
     }
     void AllWasLoaded(InterfacesName screen)
     {
         // Unsubscribes first so a later interface load does not call EnableInterface again and add
         // the button handlers a second time.
-        asstesController.onInterfaceWasLoaded -= AllWasLoaded;
+        assetsController.onInterfaceWasLoaded -= AllWasLoaded;
         EnableInterface();
     }
 
