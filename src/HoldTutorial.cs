@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class HoldTutorial : MonoBehaviour {
 
-    PlayerInputController pic;
+    PlayerInputController playerInputController;
     public GameObject holdTutorialPanel;
 
     [SerializeField]
@@ -19,7 +19,7 @@ public class HoldTutorial : MonoBehaviour {
         if (other.tag == "Player")
         {
             // The player adds its input controller in its Start, after this object's Awake.
-            pic = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerInputController>();
+            playerInputController = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerInputController>();
             holdTutorialPanel.transform.GetChild(0).gameObject.SetActive(true);
             Time.timeScale = 0;
             StartCoroutine(TriggerActiveTutorial());
@@ -34,7 +34,7 @@ public class HoldTutorial : MonoBehaviour {
 
     void Update()
     {
-        if (triggered && pic.GetInput().special)
+        if (triggered && playerInputController.GetInput().special)
         {
             Time.timeScale = 1;
             triggered = false;
