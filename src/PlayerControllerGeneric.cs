@@ -820,9 +820,9 @@ public class PlayerControllerGeneric : MonoBehaviour
             boostJetsHolder[i].SetActive(false);
         }
         GameObject[] rockets = GameObject.FindGameObjectsWithTag("RocketAlert");
-        foreach(GameObject rockier in rockets)
+        foreach(GameObject rocket in rockets)
         {
-            Destroy(rockier);
+            Destroy(rocket);
         }
         GameObject explode = Instantiate(explodeParticle);
         explode.transform.position = transform.position;
@@ -914,9 +914,9 @@ public class PlayerControllerGeneric : MonoBehaviour
         EnableAllColliders();
         playerCharacterController.enabled = true;
         GameObject[] rockets = GameObject.FindGameObjectsWithTag("Rocket");
-        foreach (GameObject rockier in rockets)
+        foreach (GameObject rocket in rockets)
         {
-            Destroy(rockier);
+            Destroy(rocket);
         }
    }
 
