@@ -144,7 +144,7 @@ public class SpawnPlatforms : MonoBehaviour
             // DeleteLevelPiece frees a slot.
             if (activePartCount < activePartsNumber)
             {
-                Transform part = Instantiate(piecesQueue.Dequeue()) as Transform;
+                Transform part = Instantiate(piecesQueue.Dequeue());
                 part.transform.parent = gameObject.transform;
 
                 activeParts.Add(part.gameObject);
@@ -177,18 +177,15 @@ public class SpawnPlatforms : MonoBehaviour
                 // piece, then normal pieces follow.
                 if (transitionBetweenLevelsDone)
                 {
-                    Transform tempBool = levelManager[currentLevel - 1].levelPieces[lastPrefab];
-
                     distGenerated += levelManager[currentLevel - 1].levelPieces[lastPrefab].GetComponent<PrefabSize>().length;
-                    piecesQueue.Enqueue(tempBool);
+                    piecesQueue.Enqueue(levelManager[currentLevel - 1].levelPieces[lastPrefab]);
                 }
                 else
                 {
-                    Transform tempBool = levelManager[currentLevel - 1].tranzitie;
                     // Counts the length of the rolled normal piece even though the transition
                     // piece is what gets queued.
                     distGenerated += levelManager[currentLevel - 1].levelPieces[lastPrefab].GetComponent<PrefabSize>().length;
-                    piecesQueue.Enqueue(tempBool);
+                    piecesQueue.Enqueue(levelManager[currentLevel - 1].tranzitie);
 
                     transitionBetweenLevelsDone = true;
                 }
@@ -201,7 +198,7 @@ public class SpawnPlatforms : MonoBehaviour
         {
             if (activePartCount < activePartsNumber)
             {
-                Transform part = Instantiate(piecesQueue.Dequeue()) as Transform;
+                Transform part = Instantiate(piecesQueue.Dequeue());
                 part.transform.parent = gameObject.transform;
 
                 activeParts.Add(part.gameObject);
@@ -220,10 +217,8 @@ public class SpawnPlatforms : MonoBehaviour
 
 
                 // The score-area spawner always repeats the first piece of the first entry.
-                Transform tempBool = levelManager[0].levelPieces[0];
-
                 distGenerated += levelManager[0].levelPieces[0].GetComponent<PrefabSize>().length;
-                piecesQueue.Enqueue(tempBool);
+                piecesQueue.Enqueue(levelManager[0].levelPieces[0]);
 
                
             }
