@@ -19,7 +19,7 @@ public class RocketController : MonoBehaviour {
     {
         if (readyToShoot)
         {
-            GameObject rocket = (GameObject)Instantiate(rocketPrefab, playerPos.position + new Vector3(40f, 0f, 0f), Quaternion.identity);
+            GameObject rocket = Instantiate(rocketPrefab, playerPos.position + new Vector3(40f, 0f, 0f), Quaternion.identity);
             rocket.GetComponent<RocketMovement>().GetSpeed(rocketSpeed);
         }
         Invoke("LaunchRocket", Random.Range(timeBetweenLaunches.x, timeBetweenLaunches.y));
