@@ -137,7 +137,7 @@ public class PlayerControllerGeneric : MonoBehaviour
 		// The skin index is bounds-checked here before it is used on the skinned mesh.
 		if (gameConfig.playerProperties[currentPlayer].skinProperties.Length > gameStatus.gameSaves.playerProperties[currentPlayer].currentSkin.level)
         {
-			((transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>())).sharedMaterial = gameConfig.playerProperties[currentPlayer].skinProperties[gameStatus.gameSaves.playerProperties[currentPlayer].currentSkin.level].skinMaterial;
+			transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>().sharedMaterial = gameConfig.playerProperties[currentPlayer].skinProperties[gameStatus.gameSaves.playerProperties[currentPlayer].currentSkin.level].skinMaterial;
 		}
 		// The handle is kept so FixedUpdate can restart the shot cycle when the player becomes
 		// blocked.
@@ -599,7 +599,7 @@ public class PlayerControllerGeneric : MonoBehaviour
                     {
                         // Only upward force gets half again, e.g. 10 becomes 15. Zero or negative
                         // force is left as it is.
-                        moveDirection.y += moveDirection.y * 1f / 2f;
+                        moveDirection.y += moveDirection.y / 2f;
                     }
                 }
             }
@@ -831,7 +831,7 @@ public class PlayerControllerGeneric : MonoBehaviour
         // before PlayerDeath runs.
         playerMaterial.gameObject.SetActive(false);
         DisableAllColliders();
-        (transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>()).enabled = false;
+        transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>().enabled = false;
         Invoke("PlayerDeath", 2.0f);
     }
     #endregion collision with player
@@ -848,7 +848,7 @@ public class PlayerControllerGeneric : MonoBehaviour
         {
             // The shot spawns behind and above the player. It is aimed at the point the player
             // will reach in about 0.1s at the current horizontal speed.
-            GameObject enemyBullet = Instantiate(enemyBulletPrefab, this.transform.position + new Vector3(-5, 2f, (0.5f)), Quaternion.identity);
+            GameObject enemyBullet = Instantiate(enemyBulletPrefab, this.transform.position + new Vector3(-5, 2f, 0.5f), Quaternion.identity);
             enemyBullet.GetComponent<EnemyBulletController>().playerPos = this.transform.position + new Vector3(playerCharacterController.velocity.x, 0, 0) * (1f/10f);
         }
 
@@ -860,7 +860,7 @@ public class PlayerControllerGeneric : MonoBehaviour
         yield return new WaitForSeconds(waitingTime);
         // The chain reschedules only while the body mesh is visible. Once ExplodePlayer hides it,
         // no further shots start.
-        if((transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>()).enabled)
+        if(transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>().enabled)
         bulletCoroutine = StartCoroutine(EnemyBullet());
     }
 
@@ -874,7 +874,7 @@ public class PlayerControllerGeneric : MonoBehaviour
         }
 
         //Check for best distance
-        score = (long)(distancePlayerRun + Mathf.Floor((float)LevelController.coinsPerLevel))/2;
+        score = (long)(distancePlayerRun + Mathf.Floor(LevelController.coinsPerLevel))/2;
 		if (score >  gameStatus.gameSaves.playerProperties[currentPlayer].bestScore) {
 			gameStatus.gameSaves.playerProperties[currentPlayer].bestScore = score;
             
@@ -904,7 +904,7 @@ public class PlayerControllerGeneric : MonoBehaviour
 		// The chaser is reset 130 units behind the player.
 		GameObject.Find ("PlayerChaser").transform.position = gameObject.transform.position - new Vector3 (130, 0, 0);
 		moveDirection.y = 0f;
-        ((transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>())).enabled = true;
+        transform.GetChild(1).GetChild(1).GetComponent<SkinnedMeshRenderer>().enabled = true;
         // Rebind resets the animator so no death or flight state carries over.
         anim.Rebind();
 		flyTimeCounter = 99999;
