@@ -25,7 +25,7 @@ public class RocketMovement : MonoBehaviour {
         // Invoke the destroy method after 10 seconds
         Invoke("Destroy", 10f);
 
-        alertPos = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x, transform.position.y, transform.position.z));
+        alertPos = Camera.main.WorldToScreenPoint(transform.position);
         rocketAlert = Instantiate(rocketAlertPrefab, new Vector3(Camera.main.pixelWidth, alertPos.y, alertPos.z), Quaternion.identity, inGame);
 
         // Add the sound to the pool
@@ -44,7 +44,7 @@ public class RocketMovement : MonoBehaviour {
         // GetSpeed is called.
         transform.position -= new Vector3(speed, 0, 0) * Time.fixedDeltaTime;
 
-        alertPos = Camera.main.WorldToScreenPoint(new Vector3(transform.position.x, transform.position.y, transform.position.z));
+        alertPos = Camera.main.WorldToScreenPoint(transform.position);
 
         if(rocketAlert != null) {
             // Pinned to the screen's right edge (x = pixelWidth) so the marker only follows the
