@@ -615,10 +615,10 @@ public class UpgradeController : GenericInterfaceController
 			iTween.RotateTo(cameraTransform.gameObject, cameraPoints[actualPlayer].rotation.eulerAngles, timeForTween);
 			// Every tween here calls TweenDone on completion, so TweenDone runs once per finished
 			// tween, not once per move.
-			iTween.MoveTo(cameraTransform.gameObject, iTween.Hash("position", cameraPoints[actualPlayer].position, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+			iTween.MoveTo(cameraTransform.gameObject, iTween.Hash("position", cameraPoints[actualPlayer].position, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 		}
 	}
 
@@ -634,10 +634,10 @@ public class UpgradeController : GenericInterfaceController
 			lockPlayer.SetActive(false);
 			SetCurrentCharacter(actualPlayer);
 			iTween.RotateTo(cameraTransform.gameObject, cameraPoints[actualPlayer].rotation.eulerAngles, timeForTween);
-			iTween.MoveTo(cameraTransform.gameObject, iTween.Hash("position", cameraPoints[actualPlayer].position, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-			iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+			iTween.MoveTo(cameraTransform.gameObject, iTween.Hash("position", cameraPoints[actualPlayer].position, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+			iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 		}
 	}
 
@@ -647,10 +647,10 @@ public class UpgradeController : GenericInterfaceController
 	/// </summary>
 	public void BackButton()
 	{
-		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition - new Vector3(0f, 15f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition - new Vector3(3f, 0f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition - new Vector3(0f, 15f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 		shopActive = false;
 	}
 
@@ -663,10 +663,10 @@ public class UpgradeController : GenericInterfaceController
 		Debug.Log("Updatepreturiiap");
 		price1Text.text = price1;
 		price2Text.text = price2;
-		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 	}
 
 	/// <summary>
@@ -728,10 +728,10 @@ public class UpgradeController : GenericInterfaceController
 	public void SocialButton()
 	{
 		socialState = true;
-		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncompletetarget", base.gameObject));
-		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
-		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition - new Vector3(0f, 15f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+		iTween.MoveTo(leftSocialPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncompletetarget", gameObject));
+		iTween.MoveTo(backButton, iTween.Hash("position", backButtonInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftSocialInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
+		iTween.MoveTo(shopPanel, iTween.Hash("position", shopPanelInitialPosition - new Vector3(0f, 15f, 0f), "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 	}
 
 	/// <summary>
@@ -743,7 +743,7 @@ public class UpgradeController : GenericInterfaceController
 		// The left panel slides back only when neither the social panel nor the shop is open.
 		if (!socialState && !shopActive)
 		{
-			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", base.gameObject));
+			iTween.MoveTo(leftPanel, iTween.Hash("position", panelLeftInitialPosition, "time", timeForTween, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "TweenDone", "oncompletetarget", gameObject));
 		}
 		tweenRun = false;
 		if (gameStatus.gameSaves.characterOwned[actualPlayer] == 1)
